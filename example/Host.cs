@@ -21,16 +21,18 @@ public static class Host
     {
         GameObject target = Find(name);
         Button button = target?.GetComponent<Button>();
-        if (button == null || !target.activeInHierarchy)
+        if (target != null && target.activeInHierarchy)
         {
-            Console.WriteLine(name + " can't be clicked");
-            return;
+            PointerEventData data = new PointerEventData();
+            foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(data);
+            foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>()) handler.OnPointerUp(data);
+            if (button != null && button.interactable)
+            {
+                button.onClick.Invoke();
+                return;
+            }
         }
-        PointerEventData data = new PointerEventData();
-        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>()) handler.OnPointerDown(data);
-        foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>()) handler.OnPointerUp(data);
-        if (button.interactable) button.onClick.Invoke();
-        else Console.WriteLine(name + " can't be clicked");
+        Console.WriteLine(name + " can't be clicked");
     }
 
     public static void Hover(string name)

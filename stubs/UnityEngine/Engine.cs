@@ -47,7 +47,8 @@ namespace UnityEngine
         /// <summary>Runs frames of 0.02 s for the given time.</summary>
         public static void Run(float seconds)
         {
-            for (int i = 0; i < Math.Round(seconds / 0.02f); i++) Frame(0.02f);
+            int frames = (int)Math.Round(seconds / 0.02f);
+            for (int i = 0; i < frames; i++) Frame(0.02f);
         }
     }
 
