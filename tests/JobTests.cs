@@ -56,8 +56,7 @@ public class JobTests
     public void PuzzleRightAnimalScoresAndTheNextOneIsAskedFor()
     {
         Load("Puzzle");
-        string wanted = Sprite("DropZone");
-        string item = char.ToUpper(wanted[0]) + wanted.Substring(1);
+        string item = WantedAnimal();
         Vector2 start = Position(item);
         Host.Drag(item, "DropZone");
         Assert.Equal("Skor: 10", Text("TextSkor"));

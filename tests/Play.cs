@@ -38,11 +38,17 @@ static class Play
     }
 
     /// <summary>Clicks the first choice (text or picture), waits out the popup.</summary>
-    public static void Answer(bool first = true)
+    public static void Answer()
     {
-        string picture = Active("BtnA") ? "" : "Gambar";
-        Host.Click("Btn" + picture + (first ? "A" : "B"));
+        Host.Click(Active("BtnA") ? "BtnA" : "BtnGambarA");
         Engine.Run(3f);
+    }
+
+    /// <summary>The puzzle item named after the animal that the drop zone shows.</summary>
+    public static string WantedAnimal()
+    {
+        string wanted = Sprite("DropZone");
+        return char.ToUpper(wanted[0]) + wanted.Substring(1);
     }
 }
 

@@ -114,8 +114,7 @@ public class RuleTests
     public void PuzzleSendsAWrongOrOutsideDropBackAndLetsItBeDraggedAgain()
     {
         Load("Puzzle");
-        string wanted = Sprite("DropZone");
-        string right = char.ToUpper(wanted[0]) + wanted.Substring(1);
+        string right = WantedAnimal();
         string wrong = right == "Kucing" ? "Anjing" : "Kucing";
         Vector2 start = Position(wrong);
         Assert.Contains("suara_salah", Output(() => Host.Drag(wrong, "DropZone")));
