@@ -42,7 +42,9 @@ public class MusicManager : MonoBehaviour
     void OnEnable()
     {
         // sceneLoaded also fires for the scene this object starts in, so its music begins without
-        // a separate call.
+        // a separate call. A duplicate, which has no audioSource and is only queued for destruction,
+        // does not subscribe.
+        if (instance != this) return;
         SceneManager.sceneLoaded += OnSceneLoaded;
     }
 
