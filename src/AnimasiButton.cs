@@ -141,8 +141,8 @@ public class AnimasiButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        // Hover is ignored mid-click because EfekKlik clears isHover and owns the scale until it
-        // finishes.
+        // Hover is ignored mid-click because EfekKlik owns the scale until it finishes; a hover that
+        // began before the click resumes after it.
         if (!isAnimatingKlik)
             isHover = true;
     }
@@ -163,7 +163,6 @@ public class AnimasiButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     System.Collections.IEnumerator EfekKlik()
     {
         isAnimatingKlik = true;
-        isHover = false;
 
         float timer = 0f;
         Vector3 scaleStart = rectTransform.localScale;

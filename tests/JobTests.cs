@@ -117,14 +117,14 @@ public class JobTests
         Engine.Run(0.5f);
         Assert.True(Scale("BtnMulai").x > 1.1f);
 
-        // No scene change and no idle bob, so the scale after the bounce is the rest scale alone.
+        // No scene change and no idle bob; the pointer stays over the button, so it grows again after the bounce.
         Host.Find("BtnMulai").GetComponent<Button>().onClick.RemoveAllListeners();
         Host.Find("BtnMulai").GetComponent<AnimasiButton>().idleAktif = false;
         Host.Click("BtnMulai");
         Engine.Run(0.06f);
         Assert.True(Scale("BtnMulai").x < 1f);
-        Engine.Run(0.3f);
-        Assert.Equal(Vector3.one, Scale("BtnMulai"));
+        Engine.Run(0.8f);
+        Assert.True(Scale("BtnMulai").x > 1.1f);
     }
 
     [Fact]
