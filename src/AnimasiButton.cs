@@ -92,8 +92,8 @@ public class AnimasiButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
             float t = timer / durasiMasuk;
             // Overshoot effect - membesar lebih dulu lalu balik ke normal
             float overshoot = Mathf.Sin(t * Mathf.PI);
-            // At t = 0.5 this gives 0.5 + 0.3 = 0.8; it peaks near 1.07 at t ≈ 0.63 before
-            // settling at 1. Max(0) keeps the scale from going negative.
+            // At t = 0.5 this gives 0.5 + 0.3 = 0.8. The sine term never outgrows the lerp, so the
+            // scale rises to 1 without passing it. Max(0) keeps the scale from going negative.
             float skala = Mathf.Lerp(0f, 1f, t) + overshoot * 0.3f;
             rectTransform.localScale = scaleAwal * Mathf.Max(0f, skala);
             yield return null;
